@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+
+
+using OBDALIA.DorraVio.Models;
+using OBDALIA.DorraVio.Runtime;
+using OBDALIA.DorraVio.Events;
+using OBDALIA.DorraVio.Events.Abilities;
+
+namespace OBDALIA.DorraVio.Runtime.Abilities
+{
+    /// <summary>
+    /// Strips every Block ability from the opponent's five court slots.
+    /// </summary>
+    public class RemoveOpposingBlocks : RAbility
+    {
+        public override List<AbilityEffect> OnActivateAbility(GameState gameState, RPlayerCardInstance target)
+        {
+            List<AbilityEffect> list = new List<AbilityEffect>();
+            RGamePlayer otherPlayer = gameState.Players.FirstOrDefault(x => x.Id != target.Player.Id);
+            for (int i = 0; i < 5; ++i)
+            {
+                RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(otherPlayer, i);
+                // Only cards flagged as blocking are checked.
+                if (runtimeMutable.Blocking)
+                {
+                    // Copied to a list because RemoveAbility changes the attached collection.
+                    List<RAbility> list1 = runtimeMutable.AttachedRuntimeAbilities.Where(x => x is Block).ToList<RAbility>();
+                    foreach (RAbility ra in list1)
+                    {
+                        List<AbilityEffect> list2 = runtimeMutable.RemoveAbility(gameState, ra);
+                        if (list2 != null)
+                        {
+                            list.AddRange(list2);                            
+                        }
+
+                    }
+                }
+            }
+            // Returns null when no block was removed.
+            return ( list.Count > 0 ) ? list : null;
+        }
+
+        public override List<AbilityEffect> OnRemoveAbility(GameState gameState, RPlayerCardInstance target)
+        {
+            return null;
+        }
+    }
+}
