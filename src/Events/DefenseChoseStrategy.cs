@@ -1,5 +1,3 @@
-using OBDALIA.CCGEngine.Actions;
-
 namespace OBDALIA.DorraVio.Events {
     /// <summary>
     /// Carries the id of the strategy the defending side picked.

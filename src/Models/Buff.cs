@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBDALIA.DorraVio.Events.Cards;
 using OBDALIA.DorraVio.Services;
-using OBDALIA.CCGEngine.Events;
 using OBDALIA.DorraVio.Runtime;
 
 namespace OBDALIA.DorraVio.Models

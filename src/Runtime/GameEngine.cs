@@ -4,6 +4,7 @@ using System.Linq;
 using OBDALIA.CCGEngine.Runtime;
 using OBDALIA.DorraVio.Events;
 using OBDALIA.DorraVio.Events.Abilities;
+using OBDALIA.DorraVio.Events.Cards;
 using OBDALIA.DorraVio.Models;
 
 namespace OBDALIA.DorraVio.Runtime
@@ -591,8 +592,8 @@ namespace OBDALIA.DorraVio.Runtime
 					var slot = slots[i];
 					if (slot.PlayerCard == null)
 					{
-						// Even slot indexes take an OFFENSE card and odd ones a DEFENSE card.
-						var position = (i % 2 == 0) ? Position.OFFENSE : Position.DEFENSE;
+						// Even slot indexes take a FORWARD card and odd ones a GUARD card.
+						var position = (i % 2 == 0) ? Position.FORWARD : Position.GUARD;
 						var card = player.PlayerDeck.Items.FirstOrDefault(x => x.Position == position);
 						// If no card of that position remains, the slot stays empty.
 						if (player.PlayerDeck.TakeCardInstance(card))

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OBDALIA.CCGEngine.Models;
 using OBDALIA.CCGEngine.Runtime;
 using OBDALIA.DorraVio.Models;
 

@@ -2,7 +2,6 @@ using System;
 using OBDALIA.CCGEngine.Runtime;
 using OBDALIA.DorraVio.Events;
 using OBDALIA.DorraVio.Events.Cards;
-using OBDALIA.DorraVio.Events.Plays;
 using OBDALIA.DorraVio.Models;
 
 namespace OBDALIA.DorraVio.Runtime

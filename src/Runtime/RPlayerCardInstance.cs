@@ -4,7 +4,6 @@ using System.Linq;
 using OBDALIA.CCGEngine.Runtime;
 using OBDALIA.DorraVio.Events.Abilities;
 using OBDALIA.DorraVio.Models;
-using OBDALIA.DorraVio.Models.Abilities;
 using OBDALIA.DorraVio.Runtime.Abilities;
 
 namespace OBDALIA.DorraVio.Runtime

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using OBDALIA.CCGEngine.Runtime;
 using OBDALIA.DorraVio.Models;
 using OBDALIA.DorraVio.Events;
-using OBDALIA.DorraVio.Common;
 using OBDALIA.DorraVio.Events.Abilities;
 using OBDALIA.DorraVio.Services;
 

@@ -1,0 +1,9 @@
+namespace OBDALIA.CCGEngine.Runtime
+{
+    /// <summary>
+    /// Marks what takes part in game events.
+    /// </summary>
+    public interface IGameEvent
+    {
+    }
+}
