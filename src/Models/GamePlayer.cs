@@ -83,13 +83,13 @@ namespace OBDALIA.DorraVio.Models {
             return false;
         }
         /// <summary>
-        /// Reloads the existing deck object's cards. The result is always false, even when a deck
-        /// was found and loaded.
+        /// Reloads the existing deck object's cards. Returns true when a deck was found and reloaded.
         /// </summary>
         public bool ReplacePlayerDeck(string id, List<PlayerCardInstance> cards) {
             var original = GetPlayerDeckById(id);
             if (original != null) {
                 original.Load(cards);
+                return true;
             }
             return false;
         }
@@ -122,12 +122,13 @@ namespace OBDALIA.DorraVio.Models {
             return false;
         }
         /// <summary>
-        /// Always returns false, whether or not a deck was found and reloaded.
+        /// Returns true when a deck was found and reloaded.
         /// </summary>
         public bool ReplaceActionDeck(string id, List<ActionCardInstance> cards) {
             var original = GetActionDeckById(id);
             if (original != null) {
                 original.Load(cards);
+                return true;
             }
             return false;
         }

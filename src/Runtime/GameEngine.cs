@@ -154,11 +154,12 @@ namespace OBDALIA.DorraVio.Runtime
 			// ignored.
 			if (_actions.Count == 0 || GameState.Phase == GamePhase.END)
 			{
+				var engineFinished = new EngineFinished() { ActionId = _firstAction };
+				OnEngineEvent(GameState, engineFinished);
 				if (s_receivers.ContainsKey(GameState))
 				{
 					s_receivers.Remove(GameState);
 				}
-				var engineFinished = new EngineFinished() { ActionId = _firstAction };
 				_firstAction = null;
 				Done = true;
 			}
@@ -191,11 +192,12 @@ namespace OBDALIA.DorraVio.Runtime
 				// and LastPlayerActionProcessed is not advanced for the failed one.
 				if (HasError)
 				{
+					var engineFinished = new EngineFinished() { ActionId = _firstAction };
+					OnEngineEvent(GameState, engineFinished);
 					if (s_receivers.ContainsKey(GameState))
 					{
 						s_receivers.Remove(GameState);
 					}
-					var engineFinished = new EngineFinished() { ActionId = _firstAction };
 					_firstAction = null;
 					Done = true;
 				}

@@ -240,9 +240,8 @@ namespace OBDALIA.DorraVio.Runtime
             if (mySlot != null)
             {
                 int rightIndex = mySlot.Index + 1;
-                // Only the lower bound is checked; the slot past the last one is left to
-                // GetSlotAtIndex.
-                if (rightIndex < 0) return null;
+                // The last slot has no right neighbour.
+                if (rightIndex >= Court.NUM_SLOTS) return null;
                 return gameState.Court.GetSlotAtIndex(player, rightIndex);
             }
             return null;

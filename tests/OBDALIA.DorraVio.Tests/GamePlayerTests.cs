@@ -23,7 +23,7 @@ namespace OBDALIA.DorraVio.Tests
             Assert.False(player.UpdatePlayerDeck(new PlayerCardDeck() { Id = "third" }));
 
             List<PlayerCardInstance> cards = new List<PlayerCardInstance>() { new PlayerCardInstance() { CardIds = new[] { "pc-g01" } } };
-            player.ReplacePlayerDeck("first", cards);
+            Assert.True(player.ReplacePlayerDeck("first", cards));
             Assert.Same(cards, renamed.Cards);
             Assert.False(player.ReplacePlayerDeck("third", cards));
 
@@ -44,7 +44,7 @@ namespace OBDALIA.DorraVio.Tests
             Assert.False(player.UpdateActionDeck(new ActionCardDeck() { Id = "other" }));
 
             List<ActionCardInstance> cards = new List<ActionCardInstance>() { new ActionCardInstance() { CardIds = new[] { "ac-o01" } } };
-            player.ReplaceActionDeck("plays", cards);
+            Assert.True(player.ReplaceActionDeck("plays", cards));
             Assert.Same(cards, replacement.Cards);
             Assert.False(player.ReplaceActionDeck("other", cards));
 

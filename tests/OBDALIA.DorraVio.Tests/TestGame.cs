@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBDALIA.DorraVio.Events;
+using OBDALIA.DorraVio.Events.Abilities;
+using OBDALIA.DorraVio.Events.Cards;
 using OBDALIA.DorraVio.Models;
 using OBDALIA.DorraVio.Runtime;
 using OBDALIA.DorraVio.Services;
@@ -40,6 +42,13 @@ namespace OBDALIA.DorraVio.Tests
             Receiver = new RecordingReceiver();
         }
 
+        /// <summary>
+        /// A game whose players each also hold one of every card of the given service.
+        /// </summary>
+        public TestGame(AbilityCardService cards) : this("test-game", null, cards, ACTION_CARD_IDS.Concat(cards.CardIds).ToArray())
+        {
+        }
+
         public static GamePlayer NewPlayer(string[] playerCardIds, string[] actionCardIds)
         {
             GamePlayer player = GamePlayer.New();
@@ -60,6 +69,45 @@ namespace OBDALIA.DorraVio.Tests
         public RGamePlayer Defender
         {
             get { return State.Players.First(x => x != Attacker); }
+        }
+
+        /// <summary>
+        /// Takes the owner's card to its hand and plays it, on the given player card when one is
+        /// named.
+        /// </summary>
+        public void Play(RGamePlayer owner, string cardId, RPlayerCardInstance target = null)
+        {
+            RActionCardInstance card = State.ActionCards.Values.First(x => x.Player == owner && x.Instance.CardIds[0] == cardId);
+            owner.ActionDeck.TakeCardInstance(card);
+            owner.ActionDiscardPile.TakeCardInstance(card);
+            owner.ActionHand.TakeCardInstance(card);
+            owner.ActionHand.AddCardInstance(card);
+            if (target == null)
+            {
+                Send(new PlayActionCard(card.Id, 0) { RGamePlayerId = owner.Id });
+            }
+            else
+            {
+                Send(new PlayTargetedActionCard() { RGamePlayerId = owner.Id, RCardInstanceId = card.Id, RPlayerCardInstanceId = target.Id });
+            }
+        }
+
+        /// <summary>
+        /// Plays the card and gives the effects of its activation.
+        /// </summary>
+        public List<AbilityEffect> Effects(RGamePlayer owner, string cardId, RPlayerCardInstance target = null)
+        {
+            Play(owner, cardId, target);
+            Assert.False(Engine.HasError, Engine.Error);
+            return Receiver.Last<ActionCardActivated>().AbilityEffects;
+        }
+
+        /// <summary>
+        /// The player's card in the current faceoff.
+        /// </summary>
+        public RPlayerCardInstance FaceoffCard(RGamePlayer player)
+        {
+            return State.GetPlayersForCurrentFaceoff().Single(x => x.Player == player);
         }
 
         public void Send(params MELTANIAPlayerAction[] actions)

@@ -32,7 +32,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             }
 
             int iAmount;
-            if (_ability.Metadata.GetMetadata<int>("amount", out iAmount))
+            if (_ability.Metadata.GetMetadata("amount", out iAmount))
             {
                 Amount = iAmount;
             }

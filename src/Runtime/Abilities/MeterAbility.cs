@@ -68,6 +68,9 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
                 case BuffType.METER_OFFENSE_BONUS:
                     hit = meter.OffenseBonusRange.Range;
                     break;
+                case BuffType.METER_OFFENSE_NORMAL:
+                    hit = meter.OffenseNormalRange.Range;
+                    break;
             }
 
             return hit;
