@@ -9,6 +9,9 @@ using static OBDALIA.DorraVio.Tests.AbilityCardService;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 10, card abilities run by played action cards.
+    /// </summary>
     public class AbilityTests
     {
         private static TestGame AtFirstFaceoff(AbilityCardService cards)

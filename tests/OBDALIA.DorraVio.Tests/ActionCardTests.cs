@@ -8,6 +8,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 6, action cards played from the hand.
+    /// </summary>
     public class ActionCardTests
     {
         [Fact]

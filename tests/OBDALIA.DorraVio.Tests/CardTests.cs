@@ -6,6 +6,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 1, card definitions from the catalogue, and the card, metadata and buff rules they rest on.
+    /// </summary>
     public class CardTests
     {
         [Fact]

@@ -4,6 +4,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 8, conceding.
+    /// </summary>
     public class ConcedeTests
     {
         [Fact]

@@ -5,6 +5,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 11, event delivery to the caller's receiver.
+    /// </summary>
     public class EventDeliveryTests
     {
         [Fact]

@@ -7,6 +7,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 4, a whole game through its phases, and the errors of the phase flow.
+    /// </summary>
     public class GameFlowTests
     {
         private static string[] CourtIds(TestGame game, RGamePlayer player)

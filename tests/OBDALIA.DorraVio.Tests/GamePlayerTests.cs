@@ -5,6 +5,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 2, the player profile and its saved decks.
+    /// </summary>
     public class GamePlayerTests
     {
         [Fact]

@@ -7,6 +7,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 3, match setup from saved players.
+    /// </summary>
     public class MatchSetupTests
     {
         [Fact]

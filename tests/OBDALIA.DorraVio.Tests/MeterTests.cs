@@ -5,6 +5,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 9, meter readings.
+    /// </summary>
     public class MeterTests
     {
         [Fact]

@@ -5,6 +5,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 5, meter hits and the shots they resolve.
+    /// </summary>
     public class ShotTests
     {
         [Fact]

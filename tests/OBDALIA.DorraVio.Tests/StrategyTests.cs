@@ -9,6 +9,9 @@ using Xunit;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 7, the defense strategies.
+    /// </summary>
     public class StrategyTests
     {
         private const string ZONE_ID = "l8439e63-2754-54cb-70fg-5ff83fh4f1gb";

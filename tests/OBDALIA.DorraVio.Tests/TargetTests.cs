@@ -7,6 +7,9 @@ using static OBDALIA.DorraVio.Tests.AbilityCardService;
 
 namespace OBDALIA.DorraVio.Tests
 {
+    /// <summary>
+    /// Job 10, the targets an ability finds.
+    /// </summary>
     public class TargetTests
     {
         private static TestGame WithBlocks()
