@@ -547,12 +547,11 @@ namespace OBDALIA.DorraVio.Runtime
 				else if (shuffleDiscard && rgp.ActionDiscardPile.Items.Count > 0)
 				{
 					var total = rgp.ActionDiscardPile.Items.Count;
+					var discards = rgp.ActionDiscardPile.Items.ToList();
 					var taken = false;
 					for (int i = 0; i < total; ++i)
 					{
-						// Always reads the head item; a non-matching head is never removed, so the
-						// later cards of the desired type behind it are not reached in this pass.
-						var c = rgp.ActionDiscardPile.Items[0];
+						var c = discards[i];
 						// take a card only if it is of the desired type
 						if (c.Type == type && rgp.ActionDiscardPile.TakeCardInstance(c))
 						{
@@ -572,7 +571,7 @@ namespace OBDALIA.DorraVio.Runtime
 					{
 						deck.Shuffle(GameState, GameState.Phase.ToString());
 					}
-					else
+					else if (!taken)
 					{
 						amount--;
 					}

@@ -13,6 +13,7 @@ namespace OBDALIA.DorraVio.Runtime
         /// Tuning values for the shot meter; the Min/Max pairs bound the ranges and stat values it
         /// works with.
         /// </summary>
+        [Serializable]
         public class MeterSettings
         {
             /// <summary>

@@ -230,7 +230,7 @@ namespace OBDALIA.DorraVio.Runtime
             // it is being searched.
             foreach (var ability in abilitiesToRemove)
             {
-                var ev = RemoveAbility(gameState, ability);
+                var ev = RemoveAllInstancesOfAbility(gameState, ability);
                 if (ev != null)
                 {
                     effects.AddRange(ev);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using OBDALIA.DorraVio.Events;
 using OBDALIA.DorraVio.Events.Abilities;
@@ -35,9 +36,11 @@ namespace OBDALIA.DorraVio.Tests
             Assert.Equal(offense + 3, added.NewValue);
             Assert.Equal(offense + 3, game.Receiver.Last<ShotCountUpdated>().ShotCount);
 
+            // Played again, the same ability is attached twice, and both copies age away.
+            game.Play(game.Attacker, "boost");
+            Assert.Equal(offense + 6, card.Offense);
             game.PlayUntil(2, MeterHit.MISS, MeterHit.MISS);
-            BuffRemoved removed = Assert.IsType<BuffRemoved>(Assert.Single(game.Receiver.Last<NewQuarter>().DebuffEffects));
-            Assert.Equal(-3f, removed.Delta);
+            Assert.Equal(new[] { -3f, -3f }, game.Receiver.Last<NewQuarter>().DebuffEffects.Cast<BuffRemoved>().Select(x => x.Delta));
             Assert.Equal(offense, card.Offense);
             Assert.Empty(card.AttachedRuntimeAbilities);
         }
@@ -238,6 +241,13 @@ namespace OBDALIA.DorraVio.Tests
             ScoreEffect relativeScore = Assert.IsType<ScoreEffect>(Assert.Single(game.Effects(game.Attacker, "relative")));
             Assert.Equal(relative, relativeScore.Delta);
             Assert.Equal(4 + relative, game.Attacker.Score);
+
+            // Undoing takes back what the activation added.
+            RPlayerCardInstance card = game.FaceoffCard(game.Attacker);
+            RAbility ability = card.AttachedRuntimeAbilities.Last();
+            ScoreEffect undone = Assert.IsType<ScoreEffect>(Assert.Single(card.UndoAbility(game.State, ability, new List<AbilityEffect>() { relativeScore })));
+            Assert.Equal(-relative, undone.Delta);
+            Assert.Equal(4, game.Attacker.Score);
         }
 
         [Fact]

@@ -20,8 +20,10 @@ namespace OBDALIA.DorraVio.Tests
             game.AdvanceTo(GamePhase.FACEOFF_CARDS);
             RActionCardInstance card = game.Attacker.ActionHand.Items.First(x => !x.SecondHalfOnly);
 
-            game.Send(new PlayActionCard(card.Id, 0) { RGamePlayerId = game.Attacker.Id });
+            PlayActionCard play = new PlayActionCard(card.Id, 2) { RGamePlayerId = game.Attacker.Id };
+            game.Send(play);
 
+            Assert.Equal(2, play.CourtSlotIndex);
             ActionCardActivated activated = game.Receiver.Last<ActionCardActivated>();
             Assert.Equal(card.Id, activated.RCardInstanceId);
             Assert.Equal(1, activated.Quarter);

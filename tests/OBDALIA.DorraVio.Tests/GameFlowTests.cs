@@ -97,6 +97,26 @@ namespace OBDALIA.DorraVio.Tests
         }
 
         [Fact]
+        public void AQuarterChangeRefillsTheHandFromBehindADiscardedPrepCard()
+        {
+            foreach (bool shuffle in new[] { true, false })
+            {
+                TestGame game = new TestGame("refill", new GameEngineDirectives() { ShuffleDecks = shuffle });
+                game.AdvanceTo(GamePhase.JUMP_BALL);
+                RGamePlayer nextAttacker = game.Defender;
+                foreach (RActionCardInstance card in nextAttacker.ActionDeck.Items.OrderBy(x => x.Type != ActionCardType.PREP).ToList())
+                {
+                    nextAttacker.ActionDeck.TakeCardInstance(card);
+                    nextAttacker.ActionDiscardPile.AddCardInstance(card);
+                }
+
+                game.PlayUntil(2, MeterHit.MISS, MeterHit.MISS);
+                Assert.Same(nextAttacker, game.Attacker);
+                Assert.Equal(3, nextAttacker.ActionHand.Items.Count(x => x.PlayType == PlayType.OFFENSE));
+            }
+        }
+
+        [Fact]
         public void AnAdvanceForAnotherPhaseOrAnActionWithNoHandlerSetsError()
         {
             TestGame game = new TestGame();

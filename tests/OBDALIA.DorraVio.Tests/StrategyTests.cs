@@ -41,6 +41,8 @@ namespace OBDALIA.DorraVio.Tests
             TestGame game = new TestGame();
             game.AdvanceTo(GamePhase.PRE_FACEOFF);
             RPlayerCardInstance[] defenders = game.State.Court.GetSlotsForPlayer(game.Defender).Select(x => x.PlayerCard).ToArray();
+            // A permanent buff of another source stays when Zone is undone.
+            defenders[0].AddPermanentBuff(new Buff("other-card", false) { Type = BuffType.DEFENSE, Delta = 5 });
             Dictionary<string, int> before = defenders.ToDictionary(x => x.Id, x => x.Defense);
 
             game.Send(new DefenseChoseStrategy() { RGamePlayerId = game.Defender.Id, StrategyId = ZONE_ID });

@@ -17,15 +17,13 @@ namespace OBDALIA.DorraVio.Events.Abilities {
         public bool SourceIsAction { get; set; }
         
         /// <summary>
-        /// Orders by source card id, then by target id when both effects are player-targeted.
+        /// Orders by source card id, then by target id, an effect with no target first.
         /// </summary>
         internal static int SortBySource(AbilityEffect x, AbilityEffect y) {
             // Throws if x has a null source id; a null y id sorts first.
             var sourceComparison = x.AbilitySourceRCardInstanceId.CompareTo(y.AbilitySourceRCardInstanceId);
-            // When only one effect targets a player, equal sources stay tied even though the
-            // target differs.
-            if (sourceComparison == 0 && x is PlayerTargetedAbilityEffect xPlayerEffect && y is PlayerTargetedAbilityEffect yPlayerEffect) {
-                return xPlayerEffect.TargetRPlayerCardInstanceId.CompareTo(yPlayerEffect.TargetRPlayerCardInstanceId);
+            if (sourceComparison == 0) {
+                return string.Compare((x as PlayerTargetedAbilityEffect)?.TargetRPlayerCardInstanceId, (y as PlayerTargetedAbilityEffect)?.TargetRPlayerCardInstanceId);
             }
 
             return sourceComparison;

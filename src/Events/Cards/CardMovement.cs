@@ -9,12 +9,14 @@ namespace OBDALIA.DorraVio.Events.Cards
     {
         public CardMovement() { }
         /// <summary>
-        /// courtSlotIndex is accepted but never stored; only the card id is kept.
+        /// Keeps the card id and the court slot index it is played to.
         /// </summary>
         public CardMovement(string rCardInstanceId, int courtSlotIndex) : this()
         {
             RCardInstanceId = rCardInstanceId;
+            CourtSlotIndex = courtSlotIndex;
         }
         public string RCardInstanceId { get; set; }
+        public int CourtSlotIndex { get; set; }
     }
 }

@@ -54,13 +54,11 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         }
 
         /// <summary>
-        /// Undo recomputes the delta from the current score rather than reading it from the
-        /// original effects, so it only matches the original gain when the buff delta does not
-        /// depend on the score.
+        /// Undo takes back the score change that the original effects report.
         /// </summary>
         public override List<AbilityEffect> OnUndoAbility(GameState gameState, RPlayerCardInstance target, List<AbilityEffect> originalEffects)
         {
-            int delta = Convert.ToInt32(Buff.GetBuffDelta(target.Player.Score));
+            int delta = originalEffects == null ? 0 : originalEffects.OfType<ScoreEffect>().Sum(x => x.Delta);
             if (delta <= 0)
                 return null;
 

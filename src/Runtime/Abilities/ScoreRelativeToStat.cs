@@ -31,8 +31,8 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         }
 
         /// <summary>
-        /// Removal gives back nothing and the score change stays; the inherited undo still works
-        /// from the player's score.
+        /// Removal gives back nothing and the score change stays; the inherited undo takes back
+        /// the score change of the original effects.
         /// </summary>
         public override List<AbilityEffect> OnRemoveAbility(GameState gameState, RPlayerCardInstance target)
         {

@@ -79,11 +79,10 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             for (int x = 0; x < 5; x++)
             {
                 RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(gPlayer, x);
-                if (courtPlayer.PermanentStatBuffs.Count > 0)
+                // Removes only the averaging buffs, which this strategy adds with the player
+                // card as their source.
+                if (courtPlayer.PermanentStatBuffs.RemoveAll(x => x.SourceCardId == courtPlayer.Id) > 0)
                 {
-                    // Wipes every permanent buff on the defending court players, including any
-                    // that this strategy did not add.
-                    courtPlayer.PermanentStatBuffs = new List<Buff>();
                     events.Add(new PlayerStatsUpdated(courtPlayer.Id) { StatModifierIntroduced = false });
                 }
             }
