@@ -546,12 +546,10 @@ namespace OBDALIA.DorraVio.Runtime
 				}
 				else if (shuffleDiscard && rgp.ActionDiscardPile.Items.Count > 0)
 				{
-					var total = rgp.ActionDiscardPile.Items.Count;
 					var discards = rgp.ActionDiscardPile.Items.ToList();
 					var taken = false;
-					for (int i = 0; i < total; ++i)
+					foreach (var c in discards)
 					{
-						var c = discards[i];
 						// take a card only if it is of the desired type
 						if (c.Type == type && rgp.ActionDiscardPile.TakeCardInstance(c))
 						{

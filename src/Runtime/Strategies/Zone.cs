@@ -81,7 +81,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
                 RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(gPlayer, x);
                 // Removes only the averaging buffs, which this strategy adds with the player
                 // card as their source.
-                if (courtPlayer.PermanentStatBuffs.RemoveAll(x => x.SourceCardId == courtPlayer.Id) > 0)
+                if (courtPlayer.PermanentStatBuffs.RemoveAll(buff => buff.SourceCardId == courtPlayer.Id) > 0)
                 {
                     events.Add(new PlayerStatsUpdated(courtPlayer.Id) { StatModifierIntroduced = false });
                 }
