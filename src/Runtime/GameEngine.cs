@@ -775,7 +775,7 @@ namespace OBDALIA.DorraVio.Runtime
 			if (String.IsNullOrEmpty(strategyId) && GameState.MatchupPairings[0] >= 0) return;
 
 			// This id is the strategy used when the defense has not chosen one.
-			strategyId = !string.IsNullOrEmpty(strategyId) ? strategyId : "k9579d74-1643-46ba-69ef-4ee82eg3e0fa";
+			strategyId = !string.IsNullOrEmpty(strategyId) ? strategyId : Strategies.RStrategy.TEST_ID;
 			if (!string.IsNullOrEmpty(GameState.CurrentStrategy) && GameState.CurrentStrategy == strategyId)
 			{
 				// Strategies can stay in place between, but should be undone by each player changing it
@@ -815,19 +815,19 @@ namespace OBDALIA.DorraVio.Runtime
 			var initialMatchups = new Dictionary<string, RPlayerCardInstance>();
 
 			// Record each defender's initial slot and matchup.
-			for (var i = 0; i < 5; ++i)
+			for (var i = 0; i < Court.NUM_SLOTS; ++i)
 			{
 				var playerCardInstance = GameState.Court.GetPlayerAtSlot(defense, i);
 				initialSlots[playerCardInstance.Id] = i;
 				initialMatchups[playerCardInstance.Id] = GameState.GetMatchupForPlayer(playerCardInstance);
 			}
-			for (var i = 0; i < 5; ++i)
+			for (var i = 0; i < Court.NUM_SLOTS; ++i)
 			{
 				var playerCardInstance = GameState.Court.GetPlayerAtSlot(defense, i);
 				MoveToOpponentCourtSlot(playerCardInstance, initialMatchups[playerCardInstance.Id]);
 			}
 			// Send index change events for players that moved
-			for (var i = 0; i < 5; ++i)
+			for (var i = 0; i < Court.NUM_SLOTS; ++i)
 			{
 				var playerCardInstance = GameState.Court.GetPlayerAtSlot(defense, i);
 				if (initialSlots[playerCardInstance.Id] != i)
@@ -865,9 +865,9 @@ namespace OBDALIA.DorraVio.Runtime
 		}
 		void AssignMissingMatchups()
 		{
-			// Sized 5 to match the court slot count; a MatchupPairings value outside 0..4 would
+			// Sized to the court slot count; a MatchupPairings value outside 0..4 would
 			// throw here.
-			var assigned = new bool[5];
+			var assigned = new bool[Court.NUM_SLOTS];
 			for (int i = 0; i < GameState.MatchupPairings.Length; ++i)
 			{
 				if (GameState.MatchupPairings[i] > -1)
@@ -920,7 +920,7 @@ namespace OBDALIA.DorraVio.Runtime
 
 			gs.FaceoffIndex++;
 			// Five faceoffs per quarter, one per matchup pairing.
-			if (gs.FaceoffIndex < 5)
+			if (gs.FaceoffIndex < Court.NUM_SLOTS)
 			{
 				SetPhaseAdvanced(GamePhase.PRE_FACEOFF);
 				OnShotCountUpdated(GameState.ShotCount);

@@ -105,8 +105,8 @@ namespace OBDALIA.DorraVio.Runtime
             // or -1 while unpaired.
             MatchupPairings = new int[] { -1, -1, -1, -1, -1 };
 
-            playerOne.ActionPoints = 30;
-            playerTwo.ActionPoints = 30;
+            playerOne.ActionPoints = RGamePlayer.ACTION_POINTS_PER_QUARTER;
+            playerTwo.ActionPoints = RGamePlayer.ACTION_POINTS_PER_QUARTER;
 
             ActionablePlayers = new List<RGamePlayer>() { playerOne, playerTwo };
             ActionCards = new Dictionary<string, RActionCardInstance>();
@@ -209,7 +209,7 @@ namespace OBDALIA.DorraVio.Runtime
         {
             // Only slots 0 to 4 exist on court, and anything else yields an empty array rather
             // than null.
-            if (faceoffIndex < 0 || faceoffIndex > 4)
+            if (faceoffIndex < 0 || faceoffIndex > Court.NUM_SLOTS - 1)
                 return (new RPlayerCardInstance[0]);
 
             // The slot is read from the non-assigner's side, so p1 is always that player's card,

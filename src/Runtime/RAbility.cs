@@ -103,7 +103,7 @@ namespace OBDALIA.DorraVio.Runtime
                     var ourPlayer = GetOurGamePlayer(gameState);
 
                     // go thru each ourPlayer slot & add each card
-                    for (int i = 0; i < 5; i++)
+                    for (int i = 0; i < Court.NUM_SLOTS; i++)
                     {
                         var courtSlot = gameState.Court.GetSlotAtIndex(ourPlayer, i);
                         targets.Add(courtSlot.PlayerCard);
@@ -115,7 +115,7 @@ namespace OBDALIA.DorraVio.Runtime
                     var ourPlayerMates = GetOurGamePlayer(gameState);
 
                     // go thru each ourPlayer slot & add each card
-                    for (int i = 0; i < 5; i++)
+                    for (int i = 0; i < Court.NUM_SLOTS; i++)
                     {
                         var courtSlot = gameState.Court.GetSlotAtIndex(ourPlayerMates, i);
                         // Empty slots are skipped here; when self is null no card is excluded.
@@ -137,7 +137,7 @@ namespace OBDALIA.DorraVio.Runtime
                     if (opponent != null)
                     {
                         // go thru each opponets slot & add the enemy team
-                        for (int i = 0; i < 5; i++)
+                        for (int i = 0; i < Court.NUM_SLOTS; i++)
                         {
                             var courtSlot = gameState.Court.GetSlotAtIndex(opponent, i);
                             targets.Add(courtSlot.PlayerCard);

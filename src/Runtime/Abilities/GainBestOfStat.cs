@@ -33,7 +33,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             // Starts at zero, so if every scanned stat is zero or negative the buff adds nothing.
             // Any Buff.Type other than OFFENSE scans Defense.
             int best = 0;
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 foreach (var player in gameState.Players)
                 {

@@ -20,7 +20,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             List<AbilityEffect> list = new List<AbilityEffect>();
             foreach (RGamePlayer player in gameState.Players)
             {
-                for (int i = 0; i < 5; ++i)
+                for (int i = 0; i < Court.NUM_SLOTS; ++i)
                 {
                     RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(player, i);
                     // A copy is taken so removal does not change the collection while it is being

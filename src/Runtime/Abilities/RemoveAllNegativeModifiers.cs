@@ -20,7 +20,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         {
             var effects = new List<Events.Abilities.AbilityEffect>();
             
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 var player = gameState.Court.GetPlayerAtSlot(target.Player, x);
                 // ToList takes a copy, so RemoveAbility can change AttachedRuntimeAbilities while

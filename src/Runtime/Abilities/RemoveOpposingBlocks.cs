@@ -18,7 +18,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         {
             List<AbilityEffect> list = new List<AbilityEffect>();
             RGamePlayer otherPlayer = gameState.Players.FirstOrDefault(x => x.Id != target.Player.Id);
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < Court.NUM_SLOTS; ++i)
             {
                 RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(otherPlayer, i);
                 // Only cards flagged as blocking are checked.

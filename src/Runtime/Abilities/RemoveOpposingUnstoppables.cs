@@ -21,7 +21,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
 
             // The opponent is the first player whose id differs from the target's.
             RGamePlayer otherPlayer = gameState.Players.FirstOrDefault(x => x.Id != target.Player.Id);
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < Court.NUM_SLOTS; ++i)
             {
                 RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(otherPlayer, i);
                 // Only cards flagged unstoppable are checked, which skips cards with nothing to

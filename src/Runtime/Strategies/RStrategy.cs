@@ -52,7 +52,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             // Clears the matchups of Players[0]'s five court players before the subclass undoes
             // its own effects.
             RGamePlayer opponent = gameState.Players[0];
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(opponent, x);
                 gameState.RemoveMatchupForPlayer(courtPlayer);
@@ -71,7 +71,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
         /// </summary>
         protected void AssignRandomMatchups(GameState gameState)
         {
-            bool[] reserved = new bool[5];
+            bool[] reserved = new bool[Court.NUM_SLOTS];
             for (int x = 0; x < gameState.MatchupPairings.Length; x++)
             {
                 if (gameState.MatchupPairings[x] > -1)
@@ -122,7 +122,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             
             List<RPlayerCardInstance> setOne = new List<RPlayerCardInstance>();
             List<RPlayerCardInstance> setTwo = new List<RPlayerCardInstance>();
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 setOne.Add(gameState.Court.GetPlayerAtSlot(offGPlayer, x));
                 setTwo.Add(gameState.Court.GetPlayerAtSlot(gPlayer, x));

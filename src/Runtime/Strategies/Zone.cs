@@ -20,7 +20,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             var gPlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
 
             List<RPlayerCardInstance> opponentSet = new List<RPlayerCardInstance>();
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 opponentSet.Add(gameState.Court.GetPlayerAtSlot(gPlayer, x));
             }
@@ -76,7 +76,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             var gPlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
 
             var events = new List<EventData>();
-            for (int x = 0; x < 5; x++)
+            for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
                 RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(gPlayer, x);
                 // Removes only the averaging buffs, which this strategy adds with the player
