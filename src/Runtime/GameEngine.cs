@@ -64,10 +64,10 @@ namespace OBDALIA.DorraVio.Runtime
 			{
 				if (method.Name == "ProcessPlayerAction")
 				{
-					var paramaters = method.GetParameters();
-					if (paramaters.Length == 1)
+					var parameters = method.GetParameters();
+					if (parameters.Length == 1)
 					{
-						var type = paramaters[0].ParameterType;
+						var type = parameters[0].ParameterType;
 						_actionHandlers[type.ToString()] = method;
 					}
 				}

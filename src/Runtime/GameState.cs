@@ -75,13 +75,13 @@ namespace OBDALIA.DorraVio.Runtime
 
             // The card that does not belong to the assigner defends, and its Defense gives the
             // block count.
-            RPlayerCardInstance dubber = players.FirstOrDefault(x => x.Player.Id != MatchupAssignerRGamePlayerId);
-            if (dubber == null)
+            RPlayerCardInstance defender = players.FirstOrDefault(x => x.Player.Id != MatchupAssignerRGamePlayerId);
+            if (defender == null)
             {
                 return 0;
             }
 
-            return dubber.Defense;
+            return defender.Defense;
         }
 
         public override void Load(string matchId, RGamePlayer playerOne, RGamePlayer playerTwo)
@@ -214,9 +214,9 @@ namespace OBDALIA.DorraVio.Runtime
 
             // The slot is read from the non-assigner's side, so p1 is always that player's card,
             // if any, and p2 is its paired opponent.
-            RGamePlayer dubber = Players.FirstOrDefault(x => x.Id != MatchupAssignerRGamePlayerId);
+            RGamePlayer defender = Players.FirstOrDefault(x => x.Id != MatchupAssignerRGamePlayerId);
 
-            RPlayerCardInstance p1 = Court.GetPlayerAtSlot(dubber, faceoffIndex);
+            RPlayerCardInstance p1 = Court.GetPlayerAtSlot(defender, faceoffIndex);
 
             RPlayerCardInstance p2 = GetMatchupForPlayer(p1);
 

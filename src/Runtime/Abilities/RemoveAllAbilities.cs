@@ -22,13 +22,13 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             {
                 for (int i = 0; i < Court.NUM_SLOTS; ++i)
                 {
-                    RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(player, i);
+                    RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(player, i);
                     // A copy is taken so removal does not change the collection while it is being
                     // looped over.
-                    List<RAbility> abilities = runtimeMutable.AttachedRuntimeAbilities.ToList<RAbility>();
+                    List<RAbility> abilities = courtPlayer.AttachedRuntimeAbilities.ToList<RAbility>();
                     foreach (RAbility ra in abilities)
                     {
-                        List<AbilityEffect> removeList = runtimeMutable.RemoveAbility(gameState, ra);
+                        List<AbilityEffect> removeList = courtPlayer.RemoveAbility(gameState, ra);
                         if (removeList != null)
                         {
                             list.AddRange(removeList);

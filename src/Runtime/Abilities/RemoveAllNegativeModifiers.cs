@@ -35,15 +35,15 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
                     // multiplier of exactly 1 and a zero delta are kept.
                     if (buffAbility.Buff.Op == Buff.BuffOp.ADDITIVE && buffAbility.Buff.Delta < 0)
                     {
-                        var remaining = player.RemoveAbility(gameState, pba);
-                        if (remaining != null)
-                            effects.AddRange(remaining);
+                        var removed = player.RemoveAbility(gameState, pba);
+                        if (removed != null)
+                            effects.AddRange(removed);
                     }
                     else if (buffAbility.Buff.Op == Buff.BuffOp.MULTIPLY && buffAbility.Buff.Multiplier < 1)
                     {
-                        var remaining = player.RemoveAbility(gameState, pba);
-                        if (remaining != null)
-                            effects.AddRange(remaining);
+                        var removed = player.RemoveAbility(gameState, pba);
+                        if (removed != null)
+                            effects.AddRange(removed);
                     }
                 }
             }

@@ -20,18 +20,18 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             RGamePlayer otherPlayer = gameState.Players.FirstOrDefault(x => x.Id != target.Player.Id);
             for (int i = 0; i < Court.NUM_SLOTS; ++i)
             {
-                RPlayerCardInstance runtimeMutable = gameState.Court.GetPlayerAtSlot(otherPlayer, i);
+                RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(otherPlayer, i);
                 // Only cards flagged as blocking are checked.
-                if (runtimeMutable.Blocking)
+                if (courtPlayer.Blocking)
                 {
                     // Copied to a list because RemoveAbility changes the attached collection.
-                    List<RAbility> list1 = runtimeMutable.AttachedRuntimeAbilities.Where(x => x is Block).ToList<RAbility>();
-                    foreach (RAbility ra in list1)
+                    List<RAbility> blocks = courtPlayer.AttachedRuntimeAbilities.Where(x => x is Block).ToList<RAbility>();
+                    foreach (RAbility ra in blocks)
                     {
-                        List<AbilityEffect> list2 = runtimeMutable.RemoveAbility(gameState, ra);
-                        if (list2 != null)
+                        List<AbilityEffect> removeList = courtPlayer.RemoveAbility(gameState, ra);
+                        if (removeList != null)
                         {
-                            list.AddRange(list2);                            
+                            list.AddRange(removeList);                            
                         }
 
                     }

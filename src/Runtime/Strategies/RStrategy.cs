@@ -51,10 +51,10 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
 
             // Clears the matchups of Players[0]'s five court players before the subclass undoes
             // its own effects.
-            RGamePlayer opponent = gameState.Players[0];
+            RGamePlayer playerOne = gameState.Players[0];
             for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
-                RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(opponent, x);
+                RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(playerOne, x);
                 gameState.RemoveMatchupForPlayer(courtPlayer);
             }
             
@@ -116,39 +116,39 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
         /// </summary>
         protected void AssignStandardMatchups(GameState gameState)
         {
-            var offGPlayer = gameState.Players.FirstOrDefault((x) => x.Id == gameState.MatchupAssignerRGamePlayerId);
-            // Throws if no player has the assigner id, because offGPlayer is then null.
-            var gPlayer = gameState.Players.FirstOrDefault((x) => x.Id != offGPlayer.Id);
+            var offensePlayer = gameState.Players.FirstOrDefault((x) => x.Id == gameState.MatchupAssignerRGamePlayerId);
+            // Throws if no player has the assigner id, because offensePlayer is then null.
+            var defensePlayer = gameState.Players.FirstOrDefault((x) => x.Id != offensePlayer.Id);
             
             List<RPlayerCardInstance> setOne = new List<RPlayerCardInstance>();
             List<RPlayerCardInstance> setTwo = new List<RPlayerCardInstance>();
             for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
-                setOne.Add(gameState.Court.GetPlayerAtSlot(offGPlayer, x));
-                setTwo.Add(gameState.Court.GetPlayerAtSlot(gPlayer, x));
+                setOne.Add(gameState.Court.GetPlayerAtSlot(offensePlayer, x));
+                setTwo.Add(gameState.Court.GetPlayerAtSlot(defensePlayer, x));
             }
 
-            var g = setOne.Where((x) => x.Position == Position.GUARD).ToList();
-            var gd = setTwo.Where((x) => x.Position == Position.GUARD).ToList();
-            g.Sort((x, y) => x.Offense.CompareTo(y.Offense));
-            gd.Sort((x, y) => x.Defense.CompareTo(y.Defense));
+            var offenseGuards = setOne.Where((x) => x.Position == Position.GUARD).ToList();
+            var defenseGuards = setTwo.Where((x) => x.Position == Position.GUARD).ToList();
+            offenseGuards.Sort((x, y) => x.Offense.CompareTo(y.Offense));
+            defenseGuards.Sort((x, y) => x.Defense.CompareTo(y.Defense));
             
             // Pairings are keyed by Players[0]'s slot, so the arguments swap when Players[0] is
             // not the assigner.
-            if (offGPlayer.Id == gameState.Players[0].Id)
-                PairPlayers(gameState, g, gd);
+            if (offensePlayer.Id == gameState.Players[0].Id)
+                PairPlayers(gameState, offenseGuards, defenseGuards);
             else
-                PairPlayers(gameState, gd, g);
+                PairPlayers(gameState, defenseGuards, offenseGuards);
 
-            var f = setOne.Where((x) => x.Position == Position.FORWARD).ToList();
-            var fd = setTwo.Where((x) => x.Position == Position.FORWARD).ToList();
-            f.Sort((x, y) => x.Offense.CompareTo(y.Offense));
-            fd.Sort((x, y) => x.Defense.CompareTo(y.Defense));
+            var offenseForwards = setOne.Where((x) => x.Position == Position.FORWARD).ToList();
+            var defenseForwards = setTwo.Where((x) => x.Position == Position.FORWARD).ToList();
+            offenseForwards.Sort((x, y) => x.Offense.CompareTo(y.Offense));
+            defenseForwards.Sort((x, y) => x.Defense.CompareTo(y.Defense));
 
-            if (offGPlayer.Id == gameState.Players[0].Id)
-                PairPlayers(gameState, f, fd);
+            if (offensePlayer.Id == gameState.Players[0].Id)
+                PairPlayers(gameState, offenseForwards, defenseForwards);
             else
-                PairPlayers(gameState, fd, f);
+                PairPlayers(gameState, defenseForwards, offenseForwards);
         }
 
         private void PairPlayers(GameState gameState, List<RPlayerCardInstance> setOne, List<RPlayerCardInstance> setTwo)

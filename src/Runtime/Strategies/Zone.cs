@@ -17,12 +17,12 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
 
         public override List<EventData> AssignMatchups(GameState gameState)
         {
-            var gPlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
+            var defensePlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
 
             List<RPlayerCardInstance> opponentSet = new List<RPlayerCardInstance>();
             for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
-                opponentSet.Add(gameState.Court.GetPlayerAtSlot(gPlayer, x));
+                opponentSet.Add(gameState.Court.GetPlayerAtSlot(defensePlayer, x));
             }
             var guards = opponentSet.Where((x) => x.Position == Position.GUARD).ToArray();
             var forwards = opponentSet.Where((x) => x.Position == Position.FORWARD).ToArray();
@@ -73,12 +73,12 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
 
         protected override List<EventData> UndoInternal(GameState gameState)
         {
-            var gPlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
+            var defensePlayer = gameState.Players.FirstOrDefault((x) => x.Id != gameState.MatchupAssignerRGamePlayerId);
 
             var events = new List<EventData>();
             for (int x = 0; x < Court.NUM_SLOTS; x++)
             {
-                RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(gPlayer, x);
+                RPlayerCardInstance courtPlayer = gameState.Court.GetPlayerAtSlot(defensePlayer, x);
                 // Removes only the averaging buffs, which this strategy adds with the player
                 // card as their source.
                 if (courtPlayer.PermanentStatBuffs.RemoveAll(buff => buff.SourceCardId == courtPlayer.Id) > 0)
