@@ -48,8 +48,7 @@ namespace OBDALIA.DorraVio.Models
             else if (Op == BuffOp.MULTIPLY)
             {
                 var newVal = (startingValue * this.Multiplier);
-                var currentBuff = newVal - startingValue;
-                delta = currentBuff;
+                delta = newVal - startingValue;
             }
 
             return delta;

@@ -51,9 +51,7 @@ namespace OBDALIA.DorraVio.Models
             {
                 // This getter and the ones after it dereference Card directly. If no definition is
                 // found, they throw a NullReferenceException.
-                var card = this.Card;
-
-                return card.Name;
+                return this.Card.Name;
             }
         }
 
@@ -64,9 +62,7 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
-                return card.Description;
+                return this.Card.Description;
             }
         }
 
@@ -77,9 +73,7 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
-                return card.Media;
+                return this.Card.Media;
             }
         }
 
@@ -90,9 +84,7 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
-                return card.Cost;
+                return this.Card.Cost;
             }
         }
 
@@ -103,9 +95,7 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
-                return card.Rarity;
+                return this.Card.Rarity;
             }
         }
 
@@ -116,11 +106,9 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
                 // A copy is returned so callers cannot change the array cached on the shared card
                 // definition. The Ability objects inside are still shared.
-                return (Ability[]) card.Abilities.Clone();
+                return (Ability[]) this.Card.Abilities.Clone();
             }
         }
 
@@ -131,9 +119,7 @@ namespace OBDALIA.DorraVio.Models
         {
             get
             {
-                var card = this.Card;
-
-                return card.Set;
+                return this.Card.Set;
             }
         }
 

@@ -131,7 +131,7 @@ namespace OBDALIA.DorraVio.Models
                 int clampedDefense = Defense >= 1 ? Defense : 1;
                 clampedDefense = clampedDefense <= 10 ? clampedDefense : 10;
 
-                float value = (float) (clampedDefense - 1) / (float) 9;
+                float value = (float) (clampedDefense - 1) / 9;
                 // This maps defense linearly onto 0.05 to 0.08. Defense 1 gives 0.05, 10 gives
                 // 0.08, and 4 gives 3/9 * 0.03 + 0.05 = 0.06.
                 value = value * (0.08f - 0.05f) + 0.05f;

@@ -112,8 +112,7 @@ namespace OBDALIA.DorraVio.Runtime
 			}
 
 			// Throws if no card on the court matches the side being looked up.
-			float buffedSpeed = Buff.GetBuffedValue(1f, player.SustainedBuffs, BuffType.METER_SPEED);
-			return buffedSpeed;
+			return Buff.GetBuffedValue(1f, player.SustainedBuffs, BuffType.METER_SPEED);
 		}
 		public MeterMeta GetMeterDataForFaceoffIndex(int index)
 		{
@@ -441,7 +440,7 @@ namespace OBDALIA.DorraVio.Runtime
 			// If the player isn't 'actionable', then this is wrong
 			GameState.ActionablePlayers.RemoveAll(x => x.Id == player.Id);
 
-			var actionablePlayerIds = (from RGamePlayer p in GameState.ActionablePlayers select p.Id).ToArray();
+			var actionablePlayerIds = (from p in GameState.ActionablePlayers select p.Id).ToArray();
 			var actionablePlayersChanged = new ActionablePlayersChanged() { ActionableRGamePlayerIds = actionablePlayerIds };
 			OnEngineEvent(GameState, actionablePlayersChanged);
 
@@ -993,7 +992,7 @@ namespace OBDALIA.DorraVio.Runtime
 				GameState.Players[0],
 				GameState.Players[1]
 			};
-			var actionablePlayerIds = (from RGamePlayer p in GameState.ActionablePlayers select p.Id).ToArray();
+			var actionablePlayerIds = (from p in GameState.ActionablePlayers select p.Id).ToArray();
 			var actionablePlayersChanged = new ActionablePlayersChanged() { ActionableRGamePlayerIds = actionablePlayerIds };
 			OnEngineEvent(GameState, actionablePlayersChanged);
 		}
@@ -1004,13 +1003,11 @@ namespace OBDALIA.DorraVio.Runtime
 		}
 		void OnMetersUpdated(MeterUpdate reason)
 		{
-			var mu = new MetersUpdated(reason);
-			OnEngineEvent(GameState, mu);
+			OnEngineEvent(GameState, new MetersUpdated(reason));
 		}
 		void OnShotCountUpdated(int shotCount)
 		{
-			var suc = new ShotCountUpdated(shotCount);
-			OnEngineEvent(GameState, suc);
+			OnEngineEvent(GameState, new ShotCountUpdated(shotCount));
 		}
 
 		#endregion

@@ -136,7 +136,7 @@ namespace OBDALIA.DorraVio.Runtime
             RPlayerCardInstance offPlayer = players.FirstOrDefault(x => x.Player.Id == MatchupAssignerRGamePlayerId);
             RPlayerCardInstance defPlayer = players.FirstOrDefault(x => x.Id != offPlayer.Id);
 
-            float defNormalRange = (float)defPlayer.DefenseRange;
+            float defNormalRange = defPlayer.DefenseRange;
             meterData.DefenseNormalRange.BaseRange = defNormalRange;
             defNormalRange = Buff.GetBuffedValue(defNormalRange, defPlayer.SustainedBuffs, BuffType.METER_DEFENSE_NORMAL);
             // ActionCards holds only the buff delta: the buffed range minus the unbuffed base.

@@ -207,14 +207,12 @@ namespace OBDALIA.DorraVio.Runtime
 
         public RPlayerCardInstance GetSelfAsPlayer(GameState gameState)
         {
-            var self = gameState.GetRPlayerCardInstanceById(RCardInstanceId);
-            return self;
+            return gameState.GetRPlayerCardInstanceById(RCardInstanceId);
         }
 
         public RActionCardInstance GetSelfAsAction(GameState gameState)
         {
-            var self = gameState.GetRActionCardInstanceById(RCardInstanceId);
-            return self;
+            return gameState.GetRActionCardInstanceById(RCardInstanceId);
         }
 
         public CourtSlot GetCourtSlotToLeft(GameState gameState, string rPlayerCardInstanceId)

@@ -17,7 +17,6 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         public override List<AbilityEffect> OnActivateAbility(GameState gameState, RPlayerCardInstance target)
         {
             List<AbilityEffect> list = new List<AbilityEffect>();
-            int numRemoved = 0;
 
             // The opponent is the first player whose id differs from the target's.
             RGamePlayer otherPlayer = gameState.Players.FirstOrDefault(x => x.Id != target.Player.Id);
@@ -36,7 +35,6 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
                         if (removeList != null)
                         {
                             list.AddRange(removeList);
-                            ++numRemoved;
                         }
 
                     }

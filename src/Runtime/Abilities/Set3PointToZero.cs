@@ -34,7 +34,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             // integer delta.
             meterShiftEvent.Delta = newShiftRange - shiftRange;
             meterShiftEvent.NewValue = newShiftRange;
-            meterShiftEvent.Type = meterShiftEvent.Type = BuffType.METER_OFFENSE_BONUS;
+            meterShiftEvent.Type = BuffType.METER_OFFENSE_BONUS;
             List<AbilityEffect> e = new List<AbilityEffect>();
             e.Add(meterShiftEvent);
             return e;

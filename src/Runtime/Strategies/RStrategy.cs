@@ -29,9 +29,8 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
             {
                 // Built by class name in this assembly's namespace, so renaming ManToMan or Zone
                 // breaks this lookup even though nameof keeps the map compiling.
-                var ctor = Activator.CreateInstance(null, $"OBDALIA.DorraVio.Runtime.Strategies.{strategyClassName}");
-                var ctorBase = (RStrategy)ctor.Unwrap();
-                return ctorBase;
+                var handle = Activator.CreateInstance(null, $"OBDALIA.DorraVio.Runtime.Strategies.{strategyClassName}");
+                return (RStrategy)handle.Unwrap();
             }
 
             // An unknown id gives null, not an exception.

@@ -49,7 +49,7 @@ namespace OBDALIA.DorraVio.Runtime.Strategies
 
             // Convert.ToInt32 rounds half to even. For defenses 30, 31, 32, 32 the average is
             // 31.25, so each player gets a delta toward 31.
-            float average = (float)total / (float)players.Length;
+            float average = (float)total / players.Length;
             int averageInt = System.Convert.ToInt32(average);
 
             var events = new List<EventData>();
