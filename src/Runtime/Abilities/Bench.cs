@@ -74,11 +74,11 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
                 GameEngine.OnEngineEvent(gameState, locEvent2);
             }
 
-            List<AbilityEffect> list2 = new List<AbilityEffect>();
+            List<AbilityEffect> effects = new List<AbilityEffect>();
             // The removed abilities travel with the result so the benching can be described or
             // replayed.
-            list2.Add(new PlayerBenched(this, target, newPlayerCard, abilities));
-            return list2;
+            effects.Add(new PlayerBenched(this, target, newPlayerCard, abilities));
+            return effects;
         }
 
         public override List<AbilityEffect> OnRemoveAbility(GameState gameState, RPlayerCardInstance target)

@@ -50,7 +50,7 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
         /// </summary>
         private float GetMeterValue(MeterMeta meter, RPlayerCardInstance target)
         {
-            float hit = 0.0f;
+            float range = 0.0f;
             if (Buff.Type == BuffType.METER_SPEED)
             {
                 return target.MeterSpeedModifier;
@@ -60,20 +60,20 @@ namespace OBDALIA.DorraVio.Runtime.Abilities
             {
                 case BuffType.METER_DEFENSE_BONUS:
                     // The bonus defense range always reports 0, so its Delta is always 0.
-                    hit = 0.0f;
+                    range = 0.0f;
                     break;
                 case BuffType.METER_DEFENSE_NORMAL:
-                    hit = meter.DefenseNormalRange.Range;
+                    range = meter.DefenseNormalRange.Range;
                     break;
                 case BuffType.METER_OFFENSE_BONUS:
-                    hit = meter.OffenseBonusRange.Range;
+                    range = meter.OffenseBonusRange.Range;
                     break;
                 case BuffType.METER_OFFENSE_NORMAL:
-                    hit = meter.OffenseNormalRange.Range;
+                    range = meter.OffenseNormalRange.Range;
                     break;
             }
 
-            return hit;
+            return range;
         }
 
         /// <summary>
